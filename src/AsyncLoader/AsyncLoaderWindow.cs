@@ -1,0 +1,11 @@
+using CalsaLio.Windows;
+using UnityEngine;
+
+namespace CalsaLio.AsyncLoader {
+    [RequireComponent(typeof(CanvasGroup))]
+    public class AsyncLoaderWindow : Window {
+        protected override IWindowAnimation GetAnimation() {
+            return new AsyncLoaderWindowAnimation(GetComponent<CanvasGroup>());
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using CalsaLio.Strange;
+
+namespace CalsaLio.Economy.Currency {
+  /// <summary>
+  /// Carries a soft currency amount.
+  /// </summary>
+  public class OnSoftCurrencySignal : HSignal<int> { }
+}
