@@ -5,7 +5,6 @@ using CalsaLio.Development.Configs;
 using CalsaLio.Development.FPS;
 using CalsaLio.Economy;
 using CalsaLio.Utils;
-using CalsaLio.Utils.StringExtension;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,11 +37,12 @@ namespace CalsaLio.Development {
     public bool IsActive => devButtonsSpawner.IsInstantiated() && DevButtons.gameObject.activeInHierarchy;
 
     /// <summary>
-    /// The panel object is destroyed as soon as it wakes, so Start and the built-in actions below
-    /// are never reached on this object.
+    /// The panel is only kept in development builds; elsewhere it is destroyed as soon as it wakes.
     /// </summary>
     private void Awake() {
-      Destroy(gameObject);
+      if (!Debug.isDebugBuild) {
+        Destroy(gameObject);
+      }
     }
 
     private void Start() {

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using CalsaLio.Utils;
 using CalsaLio.Utils.PlayerPrefs;
-using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using CalsaLio.Strange;
 using CalsaLio.Core.Signals;
-using Zenject;
 using CalsaLio.GameplayUI.Continue;
 
 namespace CalsaLio.GameplayUI.BottomMenu

@@ -1,0 +1,5 @@
+using CalsaLio.Strange;
+
+namespace CalsaLio.GameplayUI {
+    public class GameplayUIContextView : HContextView<GameplayUIContext> { }
+}

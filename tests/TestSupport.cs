@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is static, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace CalsaLio.Tests {
+    /// <summary>
+    /// Each test starts from an empty engine with its own saved data folder, and reads what was printed.
+    /// </summary>
+    public abstract class EngineTest : IDisposable {
+        private readonly StringWriter output = new StringWriter();
+        private readonly TextWriter console = Console.Out;
+
+        protected EngineTest() {
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "colorjump-tests", Guid.NewGuid().ToString("N")));
+            Engine.Reset();
+            Console.SetOut(output);
+        }
+
+        protected string Output => output.ToString();
+
+        protected static void Set(object target, string field, object value) {
+            for (Type t = target.GetType(); t != null; t = t.BaseType) {
+                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (f != null) {
+                    f.SetValue(target, value);
+                    return;
+                }
+            }
+            throw new ArgumentException(field);
+        }
+
+        public void Dispose() {
+            Console.SetOut(console);
+            Engine.Reset();
+        }
+    }
+}
