@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Reflection;
+using CalsaLio.Strange;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +20,8 @@ namespace CalsaLio.Tests {
         protected EngineTest() {
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "colorjump-tests", Guid.NewGuid().ToString("N")));
             Engine.Reset();
+            // Contexts are kept by type for the process; each boot makes them anew.
+            ((IDictionary)typeof(HContext).GetField("contextMap", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             Console.SetOut(output);
         }
 

@@ -50,6 +50,8 @@ namespace ColorJump.Screenshots
 
         void GetFrameworkUI()
         {
+            gameplayCanvas = FindObjectOfType<CalsaLio.GameplayUI.GameplayUIContextView>().GetComponent<Canvas>();
+            windowsCanvas = FindObjectOfType<CalsaLio.Windows.Context.WindowContextView>().GetComponent<Canvas>();
         }
 
         void Update()
@@ -104,6 +106,7 @@ namespace ColorJump.Screenshots
 
         void AdjustCameraSize(Vector2 resolution)
         {
+            Camera.main.aspect = resolution.x / resolution.y;
         }
 
         void AdjustFrameworkGUI(Vector2 resolution)

@@ -7,11 +7,11 @@ namespace CalsaLio.Economy.Currency.Bonus.Commands {
     [Inject] private ICurrencyBonusModel currencyBonus;
 
     /// <summary>
-    /// Only a successful ad from the currency placement claims the bonus; every other ad result is
+    /// Only a finished ad from the currency placement claims the bonus; every other ad result is
     /// ignored.
     /// </summary>
     public override void Execute() {
-      if (resultData.placement == AdPlacement.Currency && resultData.result == AdResult.Success) {
+      if (resultData.placement == AdPlacement.Currency && resultData.result == AdResult.Finished) {
         currencyBonus.Collect();
       }
     }

@@ -1,0 +1,3 @@
+namespace ColorJump.Gameplay.Platforms {
+    public enum PlatformType { Still, Vertical, Horizontal }
+}

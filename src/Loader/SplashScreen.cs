@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace CalsaLio.Loader {
+    public class SplashScreen : MonoBehaviour {
+        public void Hide() => gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,5 @@
+using CalsaLio.Strange;
+
+namespace CalsaLio.Score.Model.Signals {
+    public class OnCurrentScoreChangeSignal : HSignal<int> { }
+}
