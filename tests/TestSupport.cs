@@ -19,10 +19,17 @@ namespace CalsaLio.Tests {
 
         protected EngineTest() {
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "colorjump-tests", Guid.NewGuid().ToString("N")));
+            ResetEngine();
+            Console.SetOut(output);
+        }
+
+        /// <summary>
+        /// Drops every object and scene as a closed application would; saved data stays.
+        /// </summary>
+        protected static void ResetEngine() {
             Engine.Reset();
             // Contexts are kept by type for the process; each boot makes them anew.
             ((IDictionary)typeof(HContext).GetField("contextMap", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-            Console.SetOut(output);
         }
 
         protected string Output => output.ToString();
@@ -38,9 +45,13 @@ namespace CalsaLio.Tests {
             throw new ArgumentException(field);
         }
 
+        /// <summary>
+        /// An exception the engine logged (as Unity does, going on) fails the test too.
+        /// </summary>
         public void Dispose() {
             Console.SetOut(console);
-            Engine.Reset();
+            ResetEngine();
+            Assert.DoesNotContain("[Exception]", Output);
         }
     }
 }

@@ -8,13 +8,16 @@ namespace CalsaLio.Profile {
         void Init();
         string Nickname { get; set; }
         int Avatar { get; set; }
+        /// <summary>The signals are bound in the core context only; other contexts reach them here.</summary>
+        NicknameChangedSignal OnNicknameChanged { get; }
+        AvatarChangedSignal OnAvatarChanged { get; }
     }
 
     /// <summary>Saved in PlayerPrefs; the first Init saves a default nickname.</summary>
     public class ProfileModel : IProfileModel {
         private const string NICKNAME = "CalsaLio.Profile.Nickname";
-        [Inject] private NicknameChangedSignal nicknameChanged;
-        [Inject] private AvatarChangedSignal avatarChanged;
+        [Inject] public NicknameChangedSignal OnNicknameChanged { get; private set; }
+        [Inject] public AvatarChangedSignal OnAvatarChanged { get; private set; }
         private readonly IntPP avatar = new IntPP("CalsaLio.Profile.Avatar", 0);
 
         public void Init() {
@@ -26,7 +29,7 @@ namespace CalsaLio.Profile {
             set {
                 if (value == Nickname) return;
                 PlayerPrefs.SetString(NICKNAME, value);
-                nicknameChanged.Dispatch(value);
+                OnNicknameChanged.Dispatch(value);
             }
         }
 
@@ -35,7 +38,7 @@ namespace CalsaLio.Profile {
             set {
                 if (value == avatar) return;
                 avatar.Value = value;
-                avatarChanged.Dispatch(value);
+                OnAvatarChanged.Dispatch(value);
             }
         }
     }

@@ -90,10 +90,7 @@ namespace UnityEngine {
             }
         }
 
-        public static void SetApplicationPaused(bool paused) {
-            SendToActive("OnApplicationPause", paused);
-            SendToActive("OnApplicationFocus", !paused);
-        }
+        public static void SetApplicationPaused(bool paused) => SendToActive("OnApplicationPause", paused);
 
         internal static void Quit() {
             if (!QuitRequested) {

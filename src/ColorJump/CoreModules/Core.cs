@@ -39,12 +39,26 @@ namespace ColorJump.CoreModules {
         public Platform LastPlatform { get; set; }
         private static Rigidbody2D Body => Core.Player.GetComponent<Rigidbody2D>();
 
+        /// <summary>
+        /// The ball's look per item of this customization category, matched by sprite name.
+        /// </summary>
+        [SerializeField] private string skinCategory = "ball";
+        [SerializeField] private List<Sprite> skins = new List<Sprite>();
+
         private void Awake() {
             HApi.OnGameContinue = Continue;
             HApi.OnGamePause = Pause;
+            HApi.OnCustomizationItemActivated = id => {
+                if (id.categoryID == skinCategory) SetSkin(id.itemID);
+            };
         }
 
-        private void Start() => Body.simulated = false;
+        private void Start() {
+            Body.simulated = false;
+            SetSkin(HApi.GetActiveCustomizationItemID(skinCategory));
+        }
+
+        private void SetSkin(string itemID) => Core.Player.GetComponent<SpriteRenderer>().sprite = skins.Find(s => s.name == itemID);
 
         private void Update() {
             if (!started && Input.GetMouseButtonDown(0)) {

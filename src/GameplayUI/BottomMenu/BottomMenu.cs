@@ -5,6 +5,7 @@ using CalsaLio.Leaderboards;
 using CalsaLio.Quit;
 using CalsaLio.Settings;
 using CalsaLio.Strange;
+using CalsaLio.Utils;
 using CalsaLio.Windows;
 using CalsaLio.Windows.Factory;
 using DG.Tweening;
@@ -101,7 +102,33 @@ namespace CalsaLio.GameplayUI.BottomMenu {
         protected override void OnClick() => windowFactory.CreateWindow<TWindow>().Show(0f);
     }
 
-    public class PauseButtonMediator : SignalButtonMediator<PauseButton, GamePauseSignal> { }
+    /// <summary>
+    /// Leaving the application mid-game pauses it as the button does; coming back resumes it.
+    /// </summary>
+    public class PauseButtonMediator : SignalButtonMediator<PauseButton, GamePauseSignal> {
+        [Inject] private GameResumeSignal gameResume;
+        private bool pausedByApplication;
+
+        public override void OnRegister() {
+            base.OnRegister();
+            PauseManager.OnPause += OnAppPause;
+        }
+
+        public override void OnRemove() {
+            base.OnRemove();
+            PauseManager.OnPause -= OnAppPause;
+        }
+
+        private void OnAppPause(bool paused) {
+            if (paused && view.gameObject.activeInHierarchy) {
+                pausedByApplication = true;
+                OnClick();
+            } else if (!paused && pausedByApplication) {
+                pausedByApplication = false;
+                gameResume.Dispatch();
+            }
+        }
+    }
 
     public class ResumeButtonMediator : SignalButtonMediator<ResumeButton, GameResumeSignal> { }
 

@@ -23,14 +23,13 @@ namespace CalsaLio.Profile.Avatars {
     public class CurrentAvatarMediator : HMediator<CurrentAvatarView> {
         [Inject] private IProfileModel profile;
         [Inject] private AvatarsFactory avatars;
-        [Inject] private AvatarChangedSignal avatarChanged;
 
         public override void OnRegister() {
             SetAvatar(profile.Avatar);
-            avatarChanged.AddListener(SetAvatar);
+            profile.OnAvatarChanged.AddListener(SetAvatar);
         }
 
-        public override void OnRemove() => avatarChanged.RemoveListener(SetAvatar);
+        public override void OnRemove() => profile.OnAvatarChanged.RemoveListener(SetAvatar);
         private void SetAvatar(int id) => view.SetAvatar(avatars.GetAvatar(id));
     }
 

@@ -13,17 +13,16 @@ namespace CalsaLio.Profile.Nicknames {
 
     public class NicknameMediator : HMediator<NicknameView> {
         [Inject] private IProfileModel profile;
-        [Inject] private NicknameChangedSignal nicknameChanged;
 
         public override void OnRegister() {
             Show(profile.Nickname);
             view.Field.onEndEdit.AddListener(SetNickname);
-            nicknameChanged.AddListener(Show);
+            profile.OnNicknameChanged.AddListener(Show);
         }
 
         public override void OnRemove() {
             view.Field.onEndEdit.RemoveListener(SetNickname);
-            nicknameChanged.RemoveListener(Show);
+            profile.OnNicknameChanged.RemoveListener(Show);
         }
 
         private void Show(string nickname) => view.Field.text = nickname;
