@@ -30,6 +30,11 @@ namespace CalsaLio.Tests {
             }
         }
 
+        /// <summary>
+        /// What the core context hands out for T.
+        /// </summary>
+        protected static T Get<T>() => (T)Strange.HContext.GetContext<Core.CoreContext>().injectionBinder.GetInstance(typeof(T));
+
         protected static GameObject Active(string name) => Engine.GameObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
         protected static string TextOf(string name) => Active(name)?.GetComponentInChildren<Text>().text;

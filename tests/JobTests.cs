@@ -191,9 +191,7 @@ namespace CalsaLio.Tests {
             Assert.True(PlayerPrefs.GetFloat("CalsaLio.Statistics.lastAdTime") > 0f);
         }
 
-        private static bool HApiAudioMusicOn() {
-            return ((Audio.API.IAudioSettingsModel)Strange.HContext.GetContext<Core.CoreContext>().injectionBinder.GetInstance(typeof(Audio.API.IAudioSettingsModel))).MusicEnabled;
-        }
+        private static bool HApiAudioMusicOn() => Get<Audio.API.IAudioSettingsModel>().MusicEnabled;
 
         [Fact]
         public void AnalyticsEventsCarryTheCommonFields() {
@@ -261,8 +259,8 @@ namespace CalsaLio.Tests {
             bool changed = false;
             Boot();
             Assert.NotEqual("never", FirebaseRemoteConfigService.LastFetchTime);
-            ((OnConfigChangeSignal)Strange.HContext.GetContext<Core.CoreContext>().injectionBinder.GetInstance(typeof(OnConfigChangeSignal))).AddListener(() => changed = true);
-            Strange.HContext.GetContext<Core.CoreContext>().injectionBinder.GetInstance<IRemoteConfigService>().Fetch(new AbstractConfig[0]);
+            Get<OnConfigChangeSignal>().AddListener(() => changed = true);
+            Get<IRemoteConfigService>().Fetch(new AbstractConfig[0]);
             Engine.Step();
             Assert.True(changed);
         }
