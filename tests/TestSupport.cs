@@ -34,16 +34,7 @@ namespace CalsaLio.Tests {
 
         protected string Output => output.ToString();
 
-        protected static void Set(object target, string field, object value) {
-            for (Type t = target.GetType(); t != null; t = t.BaseType) {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (f != null) {
-                    f.SetValue(target, value);
-                    return;
-                }
-            }
-            throw new ArgumentException(field);
-        }
+        protected static void Set(object target, string field, object value) => ColorJump.Example.Scenes.Set(target, field, value);
 
         /// <summary>
         /// An exception the engine logged (as Unity does, going on) fails the test too.
