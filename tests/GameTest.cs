@@ -39,6 +39,9 @@ namespace CalsaLio.Tests {
 
         protected static string TextOf(string name) => Active(name)?.GetComponentInChildren<Text>().text;
 
+        protected static string[] Texts(string name) =>
+            Engine.GameObjects.Where(g => g.name == name && g.activeInHierarchy).Select(g => g.GetComponentInChildren<Text>().text).ToArray();
+
         /// <summary>
         /// Starts a game and drops the ball off the platforms: the loss and its continue offer follow.
         /// </summary>

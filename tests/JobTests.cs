@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using CalsaLio.API;
 using CalsaLio.Config;
 using CalsaLio.Utils;
@@ -142,6 +145,7 @@ namespace CalsaLio.Tests {
 
         [Fact]
         public void LeaderboardListsTopPlayersAndTakesNicknameAndAvatar() {
+            Environment.SetEnvironmentVariable("FIREBASE_DATABASE_PATH", Path.Combine(Application.persistentDataPath, "database.json"));
             Boot();
             PlayAndFall(4f);
             Type("click SkipContinueButton", "click LeaderboardButton", "type NicknameView Ada", "click AvatarsWindowButton", "click ChooseAvatarButton(Clone)#3", "wait 1");
@@ -150,6 +154,17 @@ namespace CalsaLio.Tests {
             Assert.Equal("Ada", TextOf("Nickname"));
             Assert.Equal("avatar_2", Active("Avatar").GetComponent<UnityEngine.UI.Image>().sprite.name);
             Assert.Contains("event: avatar_change {", Output);
+
+            // A second player, on another device, with a lower score.
+            ResetEngine();
+            NewDevice();
+            Boot();
+            PlayAndFall();
+            Type("click SkipContinueButton", "click LeaderboardButton", "wait 1");
+            string[] nicknames = Texts("Nickname"), scores = Texts("Score");
+            Assert.Equal(2, nicknames.Length);
+            Assert.Equal("Ada", nicknames[0]);
+            Assert.True(int.Parse(scores[0]) > int.Parse(scores[1]));
         }
 
         [Fact]
@@ -255,9 +270,16 @@ namespace CalsaLio.Tests {
         }
 
         [Fact]
-        public void RemoteConfigFetchKeepsItsTimeAndSignalsTheChange() {
+        public void RemoteConfigOverwritesItsConfigKeepsItsTimeAndSignalsTheChange() {
+            string remote = Path.Combine(Application.persistentDataPath, "remote.json");
+            File.WriteAllText(remote, "{ \"DifficultyConfig\": \"{ \\\"scoring\\\": { \\\"pointsPerPlatform\\\": 5 } }\" }");
+            Environment.SetEnvironmentVariable("FIREBASE_REMOTE_CONFIG_PATH", remote);
             bool changed = false;
             Boot();
+            Type("tap", "wait 4");
+            int passed = Regex.Matches(Output, "SFX plays PlatformPass").Count;
+            Assert.NotEqual(0, passed);
+            Assert.Equal(5 * passed, int.Parse(TextOf("CurrentScoreView")));
             Assert.NotEqual("never", FirebaseRemoteConfigService.LastFetchTime);
             Get<OnConfigChangeSignal>().AddListener(() => changed = true);
             Get<IRemoteConfigService>().Fetch(new AbstractConfig[0]);

@@ -18,9 +18,18 @@ namespace CalsaLio.Tests {
         private readonly TextWriter console = Console.Out;
 
         protected EngineTest() {
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "colorjump-tests", Guid.NewGuid().ToString("N")));
+            NewDevice();
+            Environment.SetEnvironmentVariable("FIREBASE_DATABASE_PATH", null);
+            Environment.SetEnvironmentVariable("FIREBASE_REMOTE_CONFIG_PATH", null);
             ResetEngine();
             Console.SetOut(output);
+        }
+
+        /// <summary>
+        /// A new saved data folder, as another device would have.
+        /// </summary>
+        protected static void NewDevice() {
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "colorjump-tests", Guid.NewGuid().ToString("N")));
         }
 
         /// <summary>

@@ -1,8 +1,12 @@
-// Stand-in for Firebase.Database: a small working in-memory tree per app; `.info/connected` is true.
+// Stand-in for Firebase.Database: a small working tree per app; `.info/connected` is true. When FIREBASE_DATABASE_PATH
+// names a JSON file, the tree is read from it at first use and written back after each write, else it stays in memory.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using UnityEngine;
 
@@ -18,6 +22,12 @@ namespace Firebase.Database {
         readonly HashSet<(Query, Handler)> due = new();
         readonly Node info = new() { ["connected"] = true };
         object data; // null, bool, long, double, string or a Node; nodes are replaced, never changed
+
+        static string FilePath => Environment.GetEnvironmentVariable("FIREBASE_DATABASE_PATH");
+
+        FirebaseDatabase() {
+            if (File.Exists(FilePath)) data = Normalize(FromJson(JsonNode.Parse(File.ReadAllText(FilePath))));
+        }
 
         public static FirebaseDatabase DefaultInstance => GetInstance(FirebaseApp.DefaultInstance);
         public static FirebaseDatabase GetInstance(FirebaseApp app) =>
@@ -39,6 +49,7 @@ namespace Firebase.Database {
 
         internal void Write(string[] path, object value) {
             data = SetAt(data, path, 0, Normalize(value));
+            if (!string.IsNullOrEmpty(FilePath)) File.WriteAllText(FilePath, JsonSerializer.Serialize(data));
             foreach (var l in listeners.Where(l => l.q.Path.Zip(path, (a, b) => a == b).All(same => same)).ToList())
                 Fire(l);
         }
@@ -67,6 +78,14 @@ namespace Firebase.Database {
                 default: return Convert.ToInt64(v);
             }
         }
+
+        static object FromJson(JsonNode json) => json switch {
+            JsonObject node => node.ToDictionary(p => p.Key, p => FromJson(p.Value)),
+            JsonValue value => value.GetValueKind() switch {
+                JsonValueKind.String => (string)value, JsonValueKind.Number => (double)value, _ => (bool)value
+            },
+            _ => null
+        };
 
         // A listener hears once on the next frame after it subscribes or after writes at, above or below its path.
         void Fire((Query q, Handler h) l) {

@@ -1,6 +1,9 @@
-// Stand-in for the Firebase Unity SDK (App, Extensions, Auth, Analytics, RemoteConfig): in-memory, no network.
+// Stand-in for the Firebase Unity SDK (App, Extensions, Auth, Analytics, RemoteConfig): no network; the signed-in
+// user is kept in the device's data folder, remote config values come from the file FIREBASE_REMOTE_CONFIG_PATH names.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 using System.Threading.Tasks;
 using UnityEngine;
 
@@ -47,15 +50,25 @@ namespace Firebase.Auth {
         public string UserId { get; }
     }
 
+    // The user, once signed in, is kept on the device and is the current user at the next start.
     public sealed class FirebaseAuth {
         static FirebaseAuth instance;
         static FirebaseAuth() => Engine.Resetting += () => instance = null;
 
-        public static FirebaseAuth DefaultInstance => instance ??= new FirebaseAuth();
+        static string FilePath => Path.Combine(Application.persistentDataPath, "FirebaseUser.txt");
+
+        public static FirebaseAuth DefaultInstance => instance ??= new FirebaseAuth {
+            CurrentUser = File.Exists(FilePath) ? new FirebaseUser(File.ReadAllText(FilePath)) : null
+        };
         public FirebaseUser CurrentUser { get; private set; }
 
-        public Task<FirebaseUser> SignInAnonymouslyAsync() =>
-            Task.FromResult(CurrentUser ??= new FirebaseUser(Guid.NewGuid().ToString("N")));
+        public Task<FirebaseUser> SignInAnonymouslyAsync() {
+            if (CurrentUser == null) {
+                CurrentUser = new FirebaseUser(Guid.NewGuid().ToString("N"));
+                File.WriteAllText(FilePath, CurrentUser.UserId);
+            }
+            return Task.FromResult(CurrentUser);
+        }
     }
 }
 
@@ -73,26 +86,31 @@ namespace Firebase.Analytics {
 
 namespace Firebase.RemoteConfig {
     public struct ConfigValue {
-        public string StringValue => "";
+        internal string value;
+        public string StringValue => value ?? "";
     }
 
     public sealed class ConfigInfo {
         public DateTime FetchTime { get; internal set; } = DateTime.UnixEpoch;
     }
 
-    // A fetch succeeds and brings no remote values.
+    // A fetch brings and activates the key -> string values of the JSON file FIREBASE_REMOTE_CONFIG_PATH names; unset, none.
     public sealed class FirebaseRemoteConfig {
         static FirebaseRemoteConfig instance;
         static FirebaseRemoteConfig() => Engine.Resetting += () => instance = null;
 
+        Dictionary<string, string> values = new();
+
         public static FirebaseRemoteConfig DefaultInstance => instance ??= new FirebaseRemoteConfig();
         public ConfigInfo Info { get; } = new ConfigInfo();
-        public IEnumerable<string> Keys => new string[0];
-        public ConfigValue GetValue(string key) => default;
+        public IEnumerable<string> Keys => values.Keys;
+        public ConfigValue GetValue(string key) => new() { value = values.GetValueOrDefault(key) };
 
         public Task<bool> FetchAndActivateAsync() {
+            string path = Environment.GetEnvironmentVariable("FIREBASE_REMOTE_CONFIG_PATH");
+            values = string.IsNullOrEmpty(path) ? new() : JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path));
             Info.FetchTime = DateTime.UtcNow;
-            return Task.FromResult(false);
+            return Task.FromResult(values.Count > 0);
         }
     }
 }

@@ -60,7 +60,16 @@ namespace UnityEngine {
     }
 
     public static class SystemInfo {
-        public static string deviceUniqueIdentifier { get; } = Guid.NewGuid().ToString("N");
+        // Made once and kept in the data folder, as the id stays the same on one device.
+        public static string deviceUniqueIdentifier {
+            get {
+                string file = Path.Combine(Application.persistentDataPath, "deviceUniqueIdentifier.txt");
+                if (!File.Exists(file)) {
+                    File.WriteAllText(file, Guid.NewGuid().ToString("N"));
+                }
+                return File.ReadAllText(file);
+            }
+        }
     }
 
     // Each call prints one line to standard output.
