@@ -175,7 +175,15 @@ namespace CalsaLio.Tests {
             Assert.Contains("[Audio] Mixer snapshot SfxOnly", Output);
             Assert.False(HPlayerPrefs.GetBool("CalsaLio.Audio.MusicEnabled", true));
             Assert.False(HPlayerPrefs.GetBool("CalsaLio.Privacy.AdsConsent", true));
+            Assert.Contains("[Application] OpenURL https://", Output);
             Assert.Contains("event: about_clicked {", Output);
+
+            // The saved settings reach the mixer at the next start, before the music plays.
+            ResetEngine();
+            int start = Output.Length;
+            Boot();
+            string second = Output.Substring(start);
+            Assert.InRange(second.IndexOf("[Audio] Mixer snapshot SfxOnly"), 0, second.IndexOf("[Audio] Music plays"));
         }
 
         [Fact]

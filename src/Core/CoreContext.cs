@@ -289,6 +289,8 @@ namespace CalsaLio.Core
     [Inject] private IRetentionBonusModel retentionBonus;
     [Inject] private IProfileModel profile;
     [Inject] private IEconomyModel economy;
+    // Made at start-up, so the mixer takes the saved sound settings.
+    [Inject] private IAudioSettingsModel audioSettings;
 
     [Inject] private AppStartSignal appStart;
     [Inject] private IInjectionBinder injectionBinder;

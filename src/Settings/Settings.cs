@@ -40,10 +40,7 @@ namespace CalsaLio.Settings {
         public string Url => url;
     }
 
-    /// <summary>
-    /// The engine here opens no URLs, so the about page is logged.
-    /// </summary>
     public class AboutButtonMediator : HButtonMediator<AboutButton> {
-        protected override void OnClick() => Debug.Log("[Settings] About: " + view.Url);
+        protected override void OnClick() => Application.OpenURL(view.Url);
     }
 }

@@ -57,6 +57,9 @@ namespace UnityEngine {
         }
 
         public static void Quit() => Engine.Quit();
+
+        // No browser here: the URL asked for is printed.
+        public static void OpenURL(string url) => Debug.Log("[Application] OpenURL " + url);
     }
 
     public static class SystemInfo {
