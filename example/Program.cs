@@ -41,7 +41,7 @@ namespace ColorJump.Example {
                 case "click":
                     GameObject target = Find(line.Trim().Substring(5).Trim());
                     if (target != null) {
-                        PointerEventData data = new PointerEventData(null) { position = center };
+                        PointerEventData data = new PointerEventData(null);
                         ExecuteEvents.Execute(target, data, ExecuteEvents.pointerDownHandler);
                         ExecuteEvents.Execute(target, data, ExecuteEvents.pointerUpHandler);
                         ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler);

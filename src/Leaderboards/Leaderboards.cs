@@ -14,7 +14,7 @@ using UnityEngine.UI;
 
 namespace CalsaLio.Leaderboards {
     public class LeaderboardEntry {
-        public string uid, nickname;
+        public string nickname;
         public int score, avatar;
     }
 
@@ -58,7 +58,6 @@ namespace CalsaLio.Leaderboards {
 
         private void OnTopPlayers(object sender, ValueChangedEventArgs args) {
             Entries = args.Snapshot.Children.Select(c => new LeaderboardEntry {
-                uid = c.Key,
                 nickname = c.Child(DB.Leaderboard.NICKNAME).Value as string,
                 score = Convert.ToInt32(c.Child(DB.Leaderboard.SCORE).Value),
                 avatar = Convert.ToInt32(c.Child(DB.Leaderboard.AVATAR).Value)

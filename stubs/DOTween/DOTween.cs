@@ -9,7 +9,6 @@ namespace DG.Tweening {
         public static Sequence Sequence() => new Sequence();
         // targetOrId: a tween's id or target.
         public static int Kill(object targetOrId, bool complete = false) => Tween.Live().Count(t => t.Is(targetOrId) && t.Stop(complete));
-        public static int KillAll(bool complete = false) => Tween.Live().Count(t => t.Stop(complete));
         public static int Pause(object targetOrId) => Tween.Live().Count(t => t.Is(targetOrId) && t.playing && !(t.playing = false));
         public static int Play(object targetOrId) => Tween.Live().Count(t => t.Is(targetOrId) && !t.playing && (t.playing = true));
     }
@@ -18,11 +17,7 @@ namespace DG.Tweening {
         // True: unscaled time, so the tween runs on while Time.timeScale is 0.
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaled = isIndependentUpdate; return t; }
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween {
-            t.loops = loops < 0 ? -1 : Math.Max(1, loops);
-            t.loopType = loopType;
-            return t;
-        }
+        public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops < 0 ? -1 : Math.Max(1, loops); return t; }
         public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
         // In a sequence the delay moves the tween later on the timeline.
         public static T SetDelay<T>(this T t, float delay) where T : Tween {
@@ -46,10 +41,6 @@ namespace DG.Tweening {
         }
         public static T Play<T>(this T t) where T : Tween {
             if (t.active && t.parent == null) t.playing = true;
-            return t;
-        }
-        public static T Pause<T>(this T t) where T : Tween {
-            if (t.parent == null) t.playing = false;
             return t;
         }
     }

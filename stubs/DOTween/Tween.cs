@@ -6,8 +6,7 @@ using UnityEngine;
 
 namespace DG.Tweening {
     public delegate void TweenCallback();
-    public enum Ease { Linear, OutQuad, InOutQuad, InCubic, OutBack }
-    public enum LoopType { Restart, Yoyo }
+    public enum Ease { Linear, OutQuad, InCubic, OutBack }
 
     // Plays on creation unless added to a sequence, which then drives it. Loops -1: forever.
     public abstract class Tween {
@@ -17,7 +16,6 @@ namespace DG.Tweening {
         internal bool unscaled, relative, active = true, playing = true, done, started, delayDone;
         internal float duration, delay, delayed, elapsed, seqPos, seqTime = -1;
         internal int loops = 1, shownLoop = -1;
-        internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
         internal Sequence parent;
 
@@ -70,17 +68,17 @@ namespace DG.Tweening {
                 if (loop < 0) { loop = 0; p = 0; }
             }
             if (shownLoop >= 0 && loop > shownLoop) {
-                Show(1, shownLoop); // finish the loop we were in before the next one starts
-                if (loopType == LoopType.Restart) Rewind();
+                Show(1); // finish the loop we were in before the next one starts
+                Rewind();
             }
-            Show(p, shownLoop = loop);
+            shownLoop = loop;
+            Show(p);
         }
 
-        void Show(float p, int loop) {
-            float t = loopType == LoopType.Yoyo && loop % 2 == 1 ? 1 - p : p, u = t - 1;
+        void Show(float t) {
+            float u = t - 1;
             Render(ease switch {
                 Ease.Linear => t,
-                Ease.InOutQuad => t < .5f ? 2 * t * t : 1 - 2 * u * u,
                 Ease.InCubic => t * t * t,
                 Ease.OutBack => u * u * (2.70158f * u + 1.70158f) + 1,
                 _ => t * (2 - t)

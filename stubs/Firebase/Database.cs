@@ -29,7 +29,6 @@ namespace Firebase.Database {
             if (File.Exists(FilePath)) data = Normalize(FromJson(JsonNode.Parse(File.ReadAllText(FilePath))));
         }
 
-        public static FirebaseDatabase DefaultInstance => GetInstance(FirebaseApp.DefaultInstance);
         public static FirebaseDatabase GetInstance(FirebaseApp app) =>
             all.TryGetValue(app, out var db) ? db : all[app] = new FirebaseDatabase();
 
@@ -44,8 +43,8 @@ namespace Firebase.Database {
             return value;
         }
 
-        internal DataSnapshot Read(Query q) => new(q.Path.LastOrDefault(),
-            q.Path.FirstOrDefault() == ".info" ? At(info, q.Path.Skip(1)) : At(data, q.Path), q.By, q.Last);
+        internal DataSnapshot Read(Query q) =>
+            new(q.Path.FirstOrDefault() == ".info" ? At(info, q.Path.Skip(1)) : At(data, q.Path), q.By, q.Last);
 
         internal void Write(string[] path, object value) {
             data = SetAt(data, path, 0, Normalize(value));
@@ -122,13 +121,11 @@ namespace Firebase.Database {
 
         public Query OrderByChild(string path) => new() { Db = Db, Path = Path, By = path, Last = Last };
         public Query LimitToLast(int limit) => new() { Db = Db, Path = Path, By = By, Last = limit };
-        public Task<DataSnapshot> GetValueAsync() => Task.FromResult(Db.Read(this));
     }
 
     public class DatabaseReference : Query {
         internal DatabaseReference() { }
 
-        public string Key => Path.LastOrDefault();
         public DatabaseReference Child(string path) => new() { Db = Db, Path = Path.Concat(FirebaseDatabase.Split(path)).ToArray() };
 
         // Null removes.
@@ -147,8 +144,7 @@ namespace Firebase.Database {
 
         // Children in Firebase order: by key (integer keys first), then by the `by` child's value
         // (missing, false, true, numbers, strings, nodes); `last` > 0 keeps only that many from the end.
-        internal DataSnapshot(string key, object value, string by = null, int last = 0) {
-            Key = key;
+        internal DataSnapshot(object value, string by = null, int last = 0) {
             if (value is Node node) {
                 var keys = node.Keys.OrderBy(k => int.TryParse(k, out int n) ? n : int.MaxValue).ThenBy(k => k, StringComparer.Ordinal);
                 if (by != null) keys = keys.OrderBy(k => FirebaseDatabase.At(node[k], FirebaseDatabase.Split(by)), ValueOrder);
@@ -158,15 +154,9 @@ namespace Firebase.Database {
             data = value;
         }
 
-        public string Key { get; }
         public object Value => Copy(data);
-        public bool Exists => data != null;
-        public IEnumerable<DataSnapshot> Children => (data as Node ?? new Node()).Select(p => new DataSnapshot(p.Key, p.Value)).ToList();
-
-        public DataSnapshot Child(string path) {
-            var parts = FirebaseDatabase.Split(path);
-            return new DataSnapshot(parts.LastOrDefault() ?? Key, FirebaseDatabase.At(data, parts));
-        }
+        public IEnumerable<DataSnapshot> Children => (data as Node ?? new Node()).Values.Select(v => new DataSnapshot(v)).ToList();
+        public DataSnapshot Child(string path) => new DataSnapshot(FirebaseDatabase.At(data, FirebaseDatabase.Split(path)));
 
         static object Copy(object v) => v is Node n ? n.ToDictionary(p => p.Key, p => Copy(p.Value)) : v;
         static int Rank(object v) => v switch { null => 0, bool b => b ? 2 : 1, long or double => 3, string => 4, _ => 5 };

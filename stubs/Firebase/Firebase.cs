@@ -19,8 +19,6 @@ namespace Firebase {
         static readonly Dictionary<string, FirebaseApp> apps = new();
         static FirebaseApp() => Engine.Resetting += apps.Clear;
 
-        public static FirebaseApp DefaultInstance => Create(new AppOptions());
-
         // An app of a name that exists already is returned as it is.
         public static FirebaseApp Create(AppOptions options, string name = "[DEFAULT]") =>
             apps.TryGetValue(name, out var app) ? app : apps[name] = new FirebaseApp();
@@ -30,7 +28,6 @@ namespace Firebase {
 namespace Firebase.Extensions {
     // Continuations run on the engine's next frame (which logs what they throw).
     public static class TaskExtension {
-        public static Task ContinueWithOnMainThread(this Task task, Action<Task> then) => Later(task, () => then(task));
         public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> then) => Later(task, () => then(task));
 
         static Task Later(Task task, Action run) {

@@ -67,12 +67,11 @@ namespace strange.extensions.context.impl {
         readonly List<object> cache = new List<object>();
         bool mapped;
 
-        public MVCSContext(MonoBehaviour view, bool autoMapping) : base(view, autoMapping) => contextView = view.gameObject;
+        public MVCSContext(MonoBehaviour view, bool autoMapping) : base(view, autoMapping) { }
 
         public IInjectionBinder injectionBinder { get; set; }
         public ICommandBinder commandBinder { get; set; }
         public IMediationBinder mediationBinder { get; set; }
-        public GameObject contextView { get; set; }
         MediationBinder binder => (MediationBinder)mediationBinder;
 
         public override void AddView(object view) {

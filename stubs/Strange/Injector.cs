@@ -26,7 +26,6 @@ namespace strange.extensions.injector.api {
         IInjector injector { get; }
         IInjectionBinding Bind<T>();
         IInjectionBinding Bind(Type key);
-        IInjectionBinding GetBinding<T>();
         IInjectionBinding GetBinding(Type key);
         void Unbind<T>();
         T GetInstance<T>();
@@ -86,7 +85,6 @@ namespace strange.extensions.injector.impl {
         public IInjector injector => this;
         public IInjectionBinding Bind<T>() => Bind(typeof(T));
         public IInjectionBinding Bind(Type key) => map[key] = new InjectionBinding { owner = this, key = key };
-        public IInjectionBinding GetBinding<T>() => Find(typeof(T));
         public IInjectionBinding GetBinding(Type key) => Find(key);
         public void Unbind<T>() => map.Remove(typeof(T));
         public T GetInstance<T>() => (T)GetInstance(typeof(T));

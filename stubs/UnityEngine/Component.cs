@@ -22,10 +22,6 @@ namespace UnityEngine {
 
         public T GetComponent<T>() => gameObjectField.GetComponent<T>();
 
-        public Component GetComponent(Type type) => gameObjectField.GetComponent(type);
-
-        public T[] GetComponents<T>() => gameObjectField.GetComponents<T>();
-
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObjectField.GetComponentInChildren<T>(includeInactive);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObjectField.GetComponentsInChildren<T>(includeInactive);
@@ -61,7 +57,5 @@ namespace UnityEngine {
         }
 
         public void StopCoroutine(Coroutine routine) => Coroutines.Stop(routine);
-
-        public void StopAllCoroutines() => Coroutines.StopAll(c => c.owner == this);
     }
 }

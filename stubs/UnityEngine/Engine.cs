@@ -62,14 +62,6 @@ namespace UnityEngine {
             }
         }
 
-        // Steps until the condition holds or the time is up; returns whether it holds.
-        public static bool RunUntil(Func<bool> condition, float maxSeconds) {
-            for (int i = Mathf.RoundToInt(maxSeconds / FrameTime); i > 0 && !condition() && !QuitRequested; i--) {
-                Step();
-            }
-            return condition();
-        }
-
         public static void NextFrame(Action action) => nextFrame.Add(action);
 
         public static void Delay(float unscaledSeconds, Action action) {

@@ -12,15 +12,11 @@ namespace UnityEngine.Events {
     [Serializable]
     public abstract class UnityEventBase {
         [NonSerialized] protected List<Delegate> listeners = new List<Delegate>();
-
-        public void RemoveAllListeners() => listeners.Clear();
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase {
         public void AddListener(UnityAction call) => listeners.Add(call);
-
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
 
         public void Invoke() {
             foreach (Delegate d in listeners.ToArray()) {

@@ -27,11 +27,7 @@ namespace UnityEngine {
 
         public Transform transform => (Transform)components[0];
 
-        public GameObject gameObject => this;
-
         public string tag { get; set; } = "Untagged";
-
-        public Scene scene => new Scene(transform.root.gameObject.sceneHandle);
 
         internal bool IsPrefabAsset => transform.root.gameObject.isPrefab;
 

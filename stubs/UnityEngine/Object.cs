@@ -43,8 +43,6 @@ namespace UnityEngine {
 
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, true);
-
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays = false) where T : Object {
             return (T)Engine.Clone(original, parent, worldPositionStays);
         }

@@ -52,11 +52,7 @@ namespace UnityEngine.SceneManagement {
 
         internal static int CurrentHandleForNewObjects => building.Count > 0 ? building.Peek() : activeHandle;
 
-        public static int sceneCount => scenes.Count;
-
         public static Scene GetActiveScene() => new Scene(activeHandle);
-
-        public static Scene GetSceneAt(int index) => new Scene(scenes[index].handle);
 
         public static Scene GetSceneByName(string name) => new Scene(scenes.FirstOrDefault(s => s.name == name)?.handle ?? 0);
 

@@ -83,7 +83,6 @@ namespace UnityEngine {
 
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
 
-        public static void LogWarning(object message) => Log("[Warning] " + message);
 
         public static void LogError(object message) => Log("[Error] " + message);
 

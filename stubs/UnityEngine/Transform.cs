@@ -53,18 +53,9 @@ namespace UnityEngine {
 
         public Transform root => parentField == null ? this : parentField.root;
 
-        public int childCount => children.Count;
-
         public Transform GetChild(int index) => children[index];
 
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-
-        public void SetAsLastSibling() {
-            if (parentField != null) {
-                parentField.children.Remove(this);
-                parentField.children.Add(this);
-            }
-        }
 
         public Vector3 lossyScale => parentField == null ? localScale : Vector3.Scale(parentField.lossyScale, localScale);
 
@@ -89,11 +80,6 @@ namespace UnityEngine {
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta = new Vector2(100f, 100f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
-
-        public Vector2 anchoredPosition {
-            get => localPosition;
-            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
-        }
 
         // sizeDelta plus the stretched share of the parent rect; there is no layout engine.
         public Rect rect {

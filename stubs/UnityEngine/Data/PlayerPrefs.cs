@@ -21,9 +21,7 @@ namespace UnityEngine {
         public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
         public static bool HasKey(string key) => Get<object>(key, null) != null;
-        public static void DeleteKey(string key) => Change(s => s.Remove(key));
         public static void DeleteAll() => Change(s => { s.Clear(); return true; });
-        public static void Save() => Change(s => true);
         static void Set(string key, object value) => Change(s => { s[key] = value; return true; });
 
         static T Get<T>(string key, T defaultValue) => Store().TryGetValue(key, out object value) && value is T typed ? typed : defaultValue;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input, KeyCode, Touch and TouchPhase: input fed by the start program, latched at the start of each frame.
+// Stand-in for UnityEngine.Input, KeyCode and Touch: input fed by the start program, latched at the start of each frame.
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -8,20 +8,16 @@ namespace UnityEngine {
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
     public struct Touch {
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
     }
 
     // The pointer is mouse button 0 and, while pressed, one touch.
     public static class Input {
         private static HashSet<KeyCode> pending = new HashSet<KeyCode>(), keys = new HashSet<KeyCode>();
         private static readonly Queue<(Vector2, bool)> pointer = new Queue<(Vector2, bool)>();
-        private static Vector2 pos, delta;
-        private static bool held, down, up;
+        private static Vector2 pos;
+        private static bool held, down;
 
         static Input() {
             Engine.BeforeUpdate += Latch;
@@ -29,12 +25,12 @@ namespace UnityEngine {
                 pending.Clear();
                 keys.Clear();
                 pointer.Clear();
-                pos = delta = Vector2.zero;
-                held = down = up = false;
+                pos = Vector2.zero;
+                held = down = false;
             };
         }
 
-        // Stand-in only: GetKeyDown and GetKey are true during the next frame.
+        // Stand-in only: GetKeyDown is true during the next frame.
         public static void PressKey(KeyCode key) => pending.Add(key);
 
         // Stand-in only: one fed state is taken each frame, so a press then a release are each seen.
@@ -42,25 +38,17 @@ namespace UnityEngine {
 
         public static Vector3 mousePosition => pos;
         public static int touchCount => held ? 1 : 0;
-        public static Touch GetTouch(int index) => new Touch {
-            position = pos, deltaPosition = delta,
-            phase = down ? TouchPhase.Began : delta.x != 0 || delta.y != 0 ? TouchPhase.Moved : TouchPhase.Stationary
-        };
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
+        public static Touch GetTouch(int index) => new Touch { position = pos };
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
         public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
-        public static bool GetMouseButtonUp(int button) => button == 0 && up;
 
         private static void Latch() {
             keys = pending;
             pending = new HashSet<KeyCode>();
             bool was = held;
-            Vector2 last = pos;
             if (pointer.Count > 0) (pos, held) = pointer.Dequeue();
-            delta = held && was ? pos - last : Vector2.zero;
             down = held && !was;
-            up = !held && was;
         }
     }
 }

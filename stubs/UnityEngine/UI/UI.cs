@@ -13,15 +13,12 @@ namespace UnityEngine.UI {
     }
 
     public class Image : Graphic {
-        [SerializeField] private float m_FillAmount = 1f;
         [field: SerializeField] public Sprite sprite { get; set; }
-        public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
     }
 
     public class Text : Graphic {
         [field: SerializeField] public virtual string text { get; set; } = "";
         [field: SerializeField] public Font font { get; set; }
-        [field: SerializeField] public int fontSize { get; set; } = 14;
     }
 
     public class Selectable : UIBehaviour {
@@ -56,7 +53,6 @@ namespace UnityEngine.UI {
             set { if (m_IsOn != value) { m_IsOn = value; onValueChanged.Invoke(value); } }
         }
 
-        public void SetIsOnWithoutNotify(bool value) => m_IsOn = value;
         public virtual void OnPointerClick(PointerEventData eventData) { if (Usable) isOn = !isOn; }
     }
 

@@ -47,12 +47,6 @@ namespace UnityEngine {
             }
         }
 
-        public void Stop() {
-            m_Generation++;
-            m_Playing = false;
-            m_OneShotEnd = 0f;
-        }
-
         void Say(AudioClip played) => Debug.Log("[Audio] " + gameObject.name + " plays " + played.name);
     }
 }

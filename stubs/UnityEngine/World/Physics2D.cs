@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
-    public enum RigidbodyType2D { Dynamic, Kinematic }
-
     public static class Physics2D {
         static readonly Vector2 G = new Vector2(0f, -9.81f);
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
@@ -22,7 +20,7 @@ namespace UnityEngine {
             var all = Object.Registry;
             float dt = Time.deltaTime;
             foreach (Rigidbody2D b in all.OfType<Rigidbody2D>()) {
-                if (b && b.simulated && b.bodyType == RigidbodyType2D.Dynamic && b.gameObject.activeInHierarchy) {
+                if (b && b.simulated && b.gameObject.activeInHierarchy) {
                     b.velocity += gravity * (b.gravityScale * dt);
                     b.transform.position += (Vector3)(b.velocity * dt);
                 }
@@ -34,7 +32,7 @@ namespace UnityEngine {
                 for (int j = i + 1; j < cs.Count; j++) {
                     Collider2D a = cs[i], b = cs[j];
                     Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if ((ra == null || ra != rb) && (Dynamic(ra) || Dynamic(rb)) && Overlaps(a, b)) {
+                    if ((ra == null || ra != rb) && (ra != null || rb != null) && Overlaps(a, b)) {
                         now.Add((a, b));
                     }
                 }
@@ -50,8 +48,6 @@ namespace UnityEngine {
         }
 
         static bool Has(HashSet<(Collider2D, Collider2D)> s, (Collider2D a, Collider2D b) p) => s.Contains(p) || s.Contains((p.b, p.a));
-
-        static bool Dynamic(Rigidbody2D r) => r != null && r.bodyType == RigidbodyType2D.Dynamic;
 
         static void Send((Collider2D, Collider2D) p, string message) {
             foreach (var (self, other) in new[] { p, (p.Item2, p.Item1) }) {
@@ -84,7 +80,6 @@ namespace UnityEngine {
         public Rigidbody2D() => Physics2D.Touch();
         public Vector2 velocity { get; set; }
         [field: SerializeField] public float gravityScale { get; set; } = 1f;
-        [field: SerializeField] public RigidbodyType2D bodyType { get; set; }
         [field: SerializeField] public bool simulated { get; set; } = true;
     }
 
@@ -93,7 +88,6 @@ namespace UnityEngine {
         [field: SerializeField] public Vector2 offset { get; set; }
         [field: SerializeField] public bool isTrigger { get; set; }
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
-        public Bounds bounds => new Bounds(Center, Half * 2f);
         internal Vector3 Center => transform.position + Vector3.Scale(transform.lossyScale, offset);
         internal virtual Vector2 Half => Vector2.zero;
     }
@@ -121,14 +115,8 @@ namespace UnityEngine {
 
     // A contact seen from one side: every member describes the other side.
     public class Collision2D {
-        internal Collision2D(Collider2D other) {
-            collider = other;
-            rigidbody = other ? other.attachedRigidbody : null;
-        }
+        internal Collision2D(Collider2D other) => rigidbody = other ? other.attachedRigidbody : null;
 
-        public Collider2D collider { get; }
         public Rigidbody2D rigidbody { get; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 }

@@ -22,7 +22,6 @@ namespace UnityEngine {
         public static Camera main => Object.Registry.OfType<Camera>().Where(c => c && c.isActiveAndEnabled)
             .OrderBy(c => c.tag != "MainCamera").FirstOrDefault();
 
-        [field: SerializeField] public bool orthographic { get; set; } = true;
         [field: SerializeField] public float orthographicSize { get; set; } = 5f;
         [field: SerializeField] public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
         [field: SerializeField] public RenderTexture targetTexture { get; set; }
@@ -50,12 +49,6 @@ namespace UnityEngine {
             return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, transform.position.z + v.z);
         }
 
-        public Vector3 WorldToViewportPoint(Vector3 w) {
-            Rect r = View;
-            return new Vector3((w.x - r.x) / r.width, (w.y - r.y) / r.height, w.z - transform.position.z);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(new Vector3(s.x / W, s.y / H, s.z));
     }
 
     public class Renderer : Component {
@@ -110,7 +103,7 @@ namespace UnityEngine {
         public void SetTrigger(string name) { }
     }
 
-    // No particles: a system is alive for main.duration scaled seconds after Play or, with playOnAwake, activation.
+    // No particles: a system is alive for its duration in scaled seconds after its activation, when it plays on awake.
     public class ParticleSystem : Component {
         static ParticleSystem() => Engine.AfterLateUpdate += () => {
             foreach (ParticleSystem p in Object.Registry.OfType<ParticleSystem>()) {
@@ -127,14 +120,6 @@ namespace UnityEngine {
         bool m_WasActive;
 
         public MainModule main => new MainModule(this);
-
-        public void Play(bool withChildren = true) {
-            foreach (ParticleSystem p in Systems(withChildren)) {
-                if (p.m_WasActive = p.gameObject.activeInHierarchy) {
-                    p.m_End = Time.time + p.m_Duration;
-                }
-            }
-        }
 
         public bool IsAlive(bool withChildren = true) => Systems(withChildren).Any(p => {
             p.Sync();
@@ -155,8 +140,6 @@ namespace UnityEngine {
             readonly ParticleSystem s;
             internal MainModule(ParticleSystem s) => this.s = s;
             public MinMaxGradient startColor { get => s.m_StartColor; set => s.m_StartColor = value; }
-            public float duration { get => s.m_Duration; set => s.m_Duration = value; }
-            public bool playOnAwake { get => s.m_PlayOnAwake; set => s.m_PlayOnAwake = value; }
         }
 
         [Serializable]

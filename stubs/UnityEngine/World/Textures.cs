@@ -58,8 +58,6 @@ namespace UnityEngine {
             }
         }
 
-        public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
-
         // 8-bit RGB for RGB24, RGBA otherwise; rows top down, filter 0, zlib.
         public byte[] EncodeToPNG() {
             bool alpha = format != TextureFormat.RGB24;
