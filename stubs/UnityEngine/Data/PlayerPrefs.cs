@@ -21,14 +21,14 @@ namespace UnityEngine {
         public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
         public static bool HasKey(string key) => Get<object>(key, null) != null;
-        public static void DeleteAll() => Change(s => { s.Clear(); return true; });
-        static void Set(string key, object value) => Change(s => { s[key] = value; return true; });
+        public static void DeleteAll() => Change(s => s.Clear());
+        static void Set(string key, object value) => Change(s => s[key] = value);
 
         static T Get<T>(string key, T defaultValue) => Store().TryGetValue(key, out object value) && value is T typed ? typed : defaultValue;
 
         // Every change is written at once. File shape: { "ints": { key: n }, "floats": { key: x }, "strings": { key: "s" } }.
-        static void Change(System.Func<Dictionary<string, object>, bool> change) {
-            if (!change(Store())) return;
+        static void Change(System.Action<Dictionary<string, object>> change) {
+            change(Store());
             var root = new JsonObject { ["ints"] = Section<int>(), ["floats"] = Section<float>(), ["strings"] = Section<string>() };
             File.WriteAllText(FilePath, root.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
         }
