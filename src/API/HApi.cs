@@ -101,12 +101,12 @@ namespace CalsaLio.API {
         #region Development methods
 
         public static IDevPanel DevPanel {
-            // Found lazily in the scene and then cached. It stays null, and is searched again,
-            // until a DevPanel exists.
-            get { return devPanel ?? (devPanel = UnityEngine.Object.FindObjectOfType<DevPanel>()); }
+            // Found lazily in the scene and then cached. It is searched again while no live
+            // DevPanel is cached: Unity's null check also catches a destroyed one.
+            get { return devPanel != null ? devPanel : (devPanel = UnityEngine.Object.FindObjectOfType<DevPanel>()); }
         }
 
-        private static IDevPanel devPanel;
+        private static DevPanel devPanel;
 
         #endregion
 

@@ -43,6 +43,10 @@ namespace CalsaLio.Development {
             InitGraphic();
         }
 
+        private void OnDestroy() {
+            SceneManager.sceneLoaded -= ResetOnSceneLoad;
+        }
+
         private void InitGraphic() {
             var rectTransform = GetComponent<RectTransform>();
             float clickAreaSize = (float) Screen.width * activateAreaSize;

@@ -211,7 +211,8 @@ namespace CalsaLio.Strange
 
         private Sequence ScaleSequence()
         {
-            sequence = DOTween.Sequence();
+            // A local: the field keeps the slide, so the next MoveSequence can kill it.
+            Sequence sequence = DOTween.Sequence();
             // With 0.2 s these steps take 0.03, 0.14 and 0.03 s, matching the slide.
             sequence.Append(handle.DOScale(0.7f, handleMoveDuration * 0.15f));
             sequence.Append(handle.DOScale(0.7f, handleMoveDuration * 0.7f));

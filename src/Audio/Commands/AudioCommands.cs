@@ -7,20 +7,26 @@ namespace CalsaLio.Audio.Commands {
     /// </summary>
     public abstract class HAdSoundCommand : HCommand {
         /// <summary>
-        /// Static, so it is shared by all commands. A second mute before a restore records the
-        /// already-muted state.
+        /// Static, so it is shared by all commands. Only the first mute before a restore records
+        /// the setting, so a second one does not record the already-muted state.
         /// </summary>
         private static bool lastMusicSetting;
+
+        private static bool musicMuted;
 
         [Inject]
         protected IAudioSettingsModel audioSettingsModel;
 
         protected void DisableMusic() {
-            lastMusicSetting = audioSettingsModel.MusicEnabled;
+            if (!musicMuted) {
+                lastMusicSetting = audioSettingsModel.MusicEnabled;
+                musicMuted = true;
+            }
             SwitchMusic(false);
         }
 
         protected void RestoreMusic() {
+            musicMuted = false;
             SwitchMusic(lastMusicSetting);
         }
 

@@ -100,6 +100,7 @@ namespace ColorJump.Screenshots
             screenShot.ReadPixels(new Rect(0, 0, (int)resolution.x, (int)resolution.y), 0, 0);
 
             SaveScreenshot(GetScreenShotName(type), screenShot);
+            Destroy(screenShot);
 
             Clear(renderTexture);
         }

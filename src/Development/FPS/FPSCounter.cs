@@ -28,9 +28,11 @@ namespace CalsaLio.Development.FPS {
         /// </summary>
         private void CountFPS() {
             timeLeft -= Time.deltaTime;
-            // Capped at targetFrameRate: 0.02 s at timeScale 1 gives 50, read as 30 with target
-            // 30.
-            float dFPS = Mathf.Min(Application.targetFrameRate, Time.timeScale / Time.deltaTime);
+            // Capped at targetFrameRate when one is set: 0.02 s at timeScale 1 gives 50, read as 30
+            // with target 30; the default -1 sets no cap.
+            float dFPS = Time.timeScale / Time.deltaTime;
+            if (Application.targetFrameRate > 0)
+                dFPS = Mathf.Min(Application.targetFrameRate, dFPS);
             accum += dFPS;
             frames++;
 

@@ -177,15 +177,13 @@ namespace CalsaLio.Economy.Currency.Bonus {
     }
 
     /// <summary>
-    /// X and Y use separate random angles and distances, so the offset falls in a square of side 2r
-    /// rather than a circle.
+    /// X and Y share one random angle and distance, so the offset falls in a circle of radius r.
     /// </summary>
     private Vector3 GetPointInCircle(float radius) {
       float t = Mathf.Deg2Rad * Random.Range(0.0f, 360.0f);
-      float x = Random.Range(0.0f, radius) * Mathf.Cos(t);
-
-      float t2 = Mathf.Deg2Rad * Random.Range(0.0f, 360.0f);
-      float y = Random.Range(0.0f, radius) * Mathf.Sin(t2);
+      float distance = Random.Range(0.0f, radius);
+      float x = distance * Mathf.Cos(t);
+      float y = distance * Mathf.Sin(t);
 
       return new Vector3(x, y, 0.0f);
     }
