@@ -183,7 +183,7 @@ namespace CalsaLio.Tests {
             Boot();
             Player player = ColorJump.CoreModules.Core.Player;
             Rigidbody2D body = player.GetComponent<Rigidbody2D>();
-            player.MovexPositionBy(100f);
+            player.MoveXPositionBy(100f);
             Assert.Equal(ColorJump.Utilities.BoundsCalculator.GetBoundsRange().Max - 0.5f, player.transform.position.x, 3);
 
             for (int i = 0; i < 100; i++) {

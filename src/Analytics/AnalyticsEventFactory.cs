@@ -16,7 +16,7 @@ namespace CalsaLio.Analytics
     public class AnalyticsEventFactory
     {
         [Inject] protected IAuthService auth;
-        [Inject] protected ILifetimeStatistics lifestimeStats;
+        [Inject] protected ILifetimeStatistics lifetimeStats;
         [Inject] protected IProfileModel profile;
         [Inject] protected IConfigService config;
 
@@ -26,7 +26,7 @@ namespace CalsaLio.Analytics
                 .Parameter("sku", config.GetConfig<AnalyticsConfig>().HBI.sku)
                 .Parameter("id", auth.UserID)
                 .Parameter("id_type", auth.GetUserIDType())
-                .Parameter("sessions", lifestimeStats.SessionsCount)
+                .Parameter("sessions", lifetimeStats.SessionsCount)
                 .Parameter("avatar_id", profile.Avatar)
                 .Parameter("nickname", profile.Nickname)
                 .Parameter("online", ConnectionMonitor.IsConnected);

@@ -211,7 +211,7 @@ namespace CalsaLio.Core
         .To<UpdateBestScoreCommand>()
         .To<UpdateLastGameDurationCommand>()
         .To<UpdateGamesPlayedCommand>()
-        .To<RefreshCurrencyBonusStatusCommad>();
+        .To<RefreshCurrencyBonusStatusCommand>();
 
       // Matches the AppStartSignal sequence without the UI load, and adds a restart ad attempt.
       commandBinder.Bind<GameRestartSignal>()

@@ -137,11 +137,11 @@ namespace CalsaLio.Ads.Services
             foreach (var data in config.Placements)
             {
                 adsPlacementsStatus.SetPlacementStatus(data.ID, false);
-                ReqestAdForPlacement(data);
+                RequestAdForPlacement(data);
             }
         }
 
-        private static void ReqestAdForPlacement(AdPlacementData placementData)
+        private static void RequestAdForPlacement(AdPlacementData placementData)
         {
             if (placementData.Placement.IsRewarded())
             {

@@ -40,9 +40,9 @@ namespace CalsaLio.Analytics.Commands
 
             // An item bonus is worth its customization item's price, and 0 if the economy has no
             // such item.
-            if (retentionBonusData is RetentionItemBonusData itemCanvas)
+            if (retentionBonusData is RetentionItemBonusData itemBonusData)
             {
-                var item = economy.GetCustomizationItem(itemCanvas.customizationID);
+                var item = economy.GetCustomizationItem(itemBonusData.customizationID);
                 return item == null ? 0 : item.price;
             }
 

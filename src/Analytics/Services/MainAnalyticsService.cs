@@ -48,7 +48,7 @@ namespace CalsaLio.Analytics.Services {
             if (analyticsConfig != null) {
                 services.Add(new HBIAnalyticsService(analyticsConfig.HBI));
                 services.Add(new AppsFlyerAnalyticsService(analyticsConfig.AppsFlyer));
-                services.Add(new FirebaseAnayticsService());
+                services.Add(new FirebaseAnalyticsService());
             } else {
                 Debug.LogError("[Init] Analytics config not found.");
             }

@@ -149,7 +149,7 @@ namespace ColorJump.CoreModules {
             float x = Input.mousePosition.x;
             if (Input.GetMouseButton(0) && !Input.GetMouseButtonDown(0) && Core.Game.IsPlaying) {
                 MinMax view = BoundsCalculator.GetBoundsRange();
-                Core.Player.MovexPositionBy((x - lastX) * (view.Max - view.Min) / Screen.width);
+                Core.Player.MoveXPositionBy((x - lastX) * (view.Max - view.Min) / Screen.width);
             }
             lastX = x;
         }

@@ -114,13 +114,13 @@ namespace ColorJump.Screenshots
         {
             // For example 2208 tall gives 1080/2208 ≈ 0.489, so 1242 wide becomes about 608 canvas
             // units.
-            float sizeMuliplyer = CANVAS_SCALER_RES_Y / resolution.y;
+            float sizeMultiplier = CANVAS_SCALER_RES_Y / resolution.y;
 
             RectTransform rt1 = gameplayCanvas.GetComponent<RectTransform>();
             RectTransform rt2 = windowsCanvas.GetComponent<RectTransform>();
 
-            rt1.sizeDelta = new Vector2(sizeMuliplyer * resolution.x, CANVAS_SCALER_RES_Y);
-            rt2.sizeDelta = new Vector2(sizeMuliplyer * resolution.x, CANVAS_SCALER_RES_Y);
+            rt1.sizeDelta = new Vector2(sizeMultiplier * resolution.x, CANVAS_SCALER_RES_Y);
+            rt2.sizeDelta = new Vector2(sizeMultiplier * resolution.x, CANVAS_SCALER_RES_Y);
 
             LayoutRebuilder.ForceRebuildLayoutImmediate(rt2);
             LayoutRebuilder.ForceRebuildLayoutImmediate(rt1);

@@ -10,7 +10,7 @@ namespace CalsaLio.Development.Configs
     /// <summary>
     /// Pretty JSON is cut into chunks of about this size, so no single Text gets too long.
     /// </summary>
-    private const int MAX_TEXT_LENGHT = 10_000;
+    private const int MAX_TEXT_LENGTH = 10_000;
 
     [SerializeField] private Transform parent;
 
@@ -55,14 +55,14 @@ namespace CalsaLio.Development.Configs
       {
         string textData;
 
-        if (data.Length >= MAX_TEXT_LENGHT)
+        if (data.Length >= MAX_TEXT_LENGTH)
         {
           // Cuts at the first newline at or past the limit, so lines are not split. For example,
           // 25,000 characters with a newline at 10,040 give a first chunk of 10,040.
-          int separatorPos = data.IndexOf("\n", MAX_TEXT_LENGHT);
+          int separatorPos = data.IndexOf("\n", MAX_TEXT_LENGTH);
           // With no newline, the chunk falls back to a hard cut at 10,000 characters.
           if (separatorPos == -1)
-            separatorPos = MAX_TEXT_LENGHT;
+            separatorPos = MAX_TEXT_LENGTH;
 
           textData = data.Substring(0, separatorPos);
         }

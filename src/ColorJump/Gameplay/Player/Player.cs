@@ -45,7 +45,7 @@ namespace ColorJump.Gameplay.Player
         }
 
         #region Movement-----------------------------------
-        public void MovexPositionBy(float movePosition)
+        public void MoveXPositionBy(float movePosition)
         {
             movePosition = movePosition * 1.6f;
             float xPosition = Mathf.Clamp(transform.position.x + movePosition, movementRange.Min, movementRange.Max);

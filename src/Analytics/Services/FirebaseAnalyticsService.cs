@@ -6,7 +6,7 @@ namespace CalsaLio.Analytics.Services {
     /// <summary>
     /// Forwards events to Firebase, mapping each parameter to a Firebase parameter type.
     /// </summary>
-    public class FirebaseAnayticsService : IAnalyticsService {
+    public class FirebaseAnalyticsService : IAnalyticsService {
         public void LogEvent(AnalyticsEvent e) {
             FirebaseAnalytics.LogEvent(e.EventName, GetParameters(e));
         }

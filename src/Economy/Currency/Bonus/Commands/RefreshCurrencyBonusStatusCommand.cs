@@ -1,7 +1,7 @@
 using CalsaLio.Strange;
 
 namespace CalsaLio.Economy.Currency.Bonus.Commands {
-  public class RefreshCurrencyBonusStatusCommad : HCommand {
+  public class RefreshCurrencyBonusStatusCommand : HCommand {
     [Inject] private ICurrencyBonusModel currencyBonus;
 
     /// <summary>
