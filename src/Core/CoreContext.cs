@@ -43,7 +43,6 @@ using CalsaLio.Windows.Context;
 using JetBrains.Annotations;
 using strange.extensions.injector.api;
 using UnityEngine;
-using Signal_OnAuthenticateSignal = CalsaLio.Auth.OnAuthenticateSignal;
 
 namespace CalsaLio.Core
 {
@@ -173,9 +172,7 @@ namespace CalsaLio.Core
 
     private void BindProfileSignals()
     {
-      // The alias keeps this the Auth signal type, so it cannot be confused with another
-      // OnAuthenticateSignal among the imported namespaces.
-      commandBinder.Bind<Signal_OnAuthenticateSignal>().To<InitializeLeaderboardsCommand>();
+      commandBinder.Bind<OnAuthenticateSignal>().To<InitializeLeaderboardsCommand>();
       commandBinder.Bind<NicknameChangedSignal>().To<UpdateLeaderboardNicknameCommand>();
       commandBinder.Bind<AvatarChangedSignal>().To<UpdateLeaderboardAvatarCommand>();
     }

@@ -102,12 +102,10 @@ namespace CalsaLio.Development {
 
       window.PopulateConfigs(configs);
 
-      string fetchTime = FirebaseRemoteConfigService.LastFetchTime;
-      window.SetLastFetch(fetchTime);
+      window.SetLastFetch(FirebaseRemoteConfigService.LastFetchTime);
 
       foreach (AbstractConfig config in configs) {
-        string log = $"{config.name}: {JsonUtility.ToJson(config, true)}\n\n";
-        Debug.Log(log);
+        Debug.Log($"{config.name}: {JsonUtility.ToJson(config, true)}\n\n");
       }
       window.Show();
     }

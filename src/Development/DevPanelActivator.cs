@@ -49,7 +49,7 @@ namespace CalsaLio.Development {
 
         private void InitGraphic() {
             var rectTransform = GetComponent<RectTransform>();
-            float clickAreaSize = (float) Screen.width * activateAreaSize;
+            float clickAreaSize = Screen.width * activateAreaSize;
             // Pixels to canvas units: 1080 px wide × 0.1 = 108 px, a 54×54 square at scale factor
             // 2.
             float clickAreaDesignSize = clickAreaSize / rectTransform.GetParentCanvas().scaleFactor;

@@ -60,17 +60,15 @@ namespace ColorJump.ObjectPool
         
         public void Despawn(GameObject target)
         {
-            var gameObject = target;
-
             // Relies on the instance keeping its "(Clone)" name; a renamed object lands in a queue
             // Spawn never reads.
-            var key = gameObject.name;
+            var key = target.name;
             
             if (!despawnedObjects.ContainsKey(key))
                 despawnedObjects.Add(key, new Queue<GameObject>());
             
-            despawnedObjects[key].Enqueue(gameObject);
-            gameObject.SetActive(false);
+            despawnedObjects[key].Enqueue(target);
+            target.SetActive(false);
         }
     }
 }

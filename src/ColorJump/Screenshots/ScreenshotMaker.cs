@@ -42,7 +42,7 @@ namespace ColorJump.Screenshots
         private void Awake()
         {
             // Screenshots go in a folder beside Assets, outside the built project.
-            directory = string.Format(Directory.GetParent(Application.dataPath) + "/Screenshots");
+            directory = Directory.GetParent(Application.dataPath) + "/Screenshots";
             Directory.CreateDirectory(directory);
 
             GetFrameworkUI();
@@ -97,7 +97,7 @@ namespace ColorJump.Screenshots
             Camera.main.targetTexture = renderTexture;
             Camera.main.Render();
             // Reads from RenderTexture.active, which must be set before this call.
-            screenShot.ReadPixels(new Rect(0, 0, (int)resolution.x, (int)resolution.y), 0, 0);
+            screenShot.ReadPixels(new Rect(0, 0, resolution.x, resolution.y), 0, 0);
 
             SaveScreenshot(GetScreenShotName(type), screenShot);
             Destroy(screenShot);
