@@ -23,8 +23,7 @@ namespace CalsaLio.Analytics.Commands
                 amount = config.GetConfig<CurrencyBonusConfig>().amount;
             }
             
-            // The literal matches AnalyticsCategory.Monetization.VIDEO_FINISHED.
-            analytics.LogEvent(Event("video_finished")
+            analytics.LogEvent(Event(AnalyticsCategory.Monetization.VIDEO_FINISHED)
                 .ST1(AnalyticsCategory.MONETIZATION)
                 .ST2(resultData.placement.ToAnalytics())
                 .ST3(resultData.provider)

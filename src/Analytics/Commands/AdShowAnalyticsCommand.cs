@@ -13,7 +13,7 @@ namespace CalsaLio.Analytics.Commands
 
         public override void Execute()
         {
-            analytics.LogEvent(Event("video_started")
+            analytics.LogEvent(Event(AnalyticsCategory.Monetization.VIDEO_STARTED)
                 .ST1(AnalyticsCategory.MONETIZATION)
                 .ST2(showData.placement.ToAnalytics())
                 .ST3(showData.provider)

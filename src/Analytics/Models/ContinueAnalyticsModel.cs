@@ -27,7 +27,7 @@ namespace CalsaLio.Analytics.Models {
         /// Fires on every continue completion, whether or not a game has started.
         /// </summary>
         private void OnTimerComplete() {
-            analytics.LogEvent(factory.CreateEvent("continue_time_end").ST1("gameplay").ST2("continue"));
+            analytics.LogEvent(factory.CreateEvent(AnalyticsCategory.Gameplay.Continue.CONTINUE_TIME_END).ST1(AnalyticsCategory.GAMEPLAY).ST2(AnalyticsCategory.Gameplay.CONTINUE));
         }
 
         /// <summary>

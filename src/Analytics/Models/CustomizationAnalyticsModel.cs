@@ -27,18 +27,18 @@ namespace CalsaLio.Analytics.Models {
         /// Choosing a preset always reports a value of 1, whatever its price.
         /// </summary>
         private void LogPresetChosen(CustomizationID customizationID) {
-            analytics.LogEvent(factory.CreateEvent("preset_chosen")
-                                      .ST1("menu").ST2("custom").Value(1)
-                                      .Parameter("preset_id", customizationID.ToAnalytics()));
+            analytics.LogEvent(factory.CreateEvent(AnalyticsCategory.Menu.Custom.PRESET_CHOSEN)
+                                      .ST1(AnalyticsCategory.MENU).ST2(AnalyticsCategory.Menu.CUSTOM).Value(1)
+                                      .Parameter(AnalyticsCategory.Menu.Custom.Params.PRESET_ID, customizationID.ToAnalytics()));
         }
 
         /// <summary>
         /// Reports the configured price of the item as the event value, read at log time.
         /// </summary>
         private void LogPresetUnlocked(CustomizationID customizationID) {
-            analytics.LogEvent(factory.CreateEvent("preset_unlocked")
-                                      .ST1("menu").ST2("custom").Value(config.GetConfig<EconomyConfig>().GetItemData(customizationID).price)
-                                      .Parameter("preset_id", customizationID.ToAnalytics()));
+            analytics.LogEvent(factory.CreateEvent(AnalyticsCategory.Menu.Custom.PRESET_UNLOCKED)
+                                      .ST1(AnalyticsCategory.MENU).ST2(AnalyticsCategory.Menu.CUSTOM).Value(config.GetConfig<EconomyConfig>().GetItemData(customizationID).price)
+                                      .Parameter(AnalyticsCategory.Menu.Custom.Params.PRESET_ID, customizationID.ToAnalytics()));
         }
 
         /// <summary>
@@ -46,9 +46,9 @@ namespace CalsaLio.Analytics.Models {
         /// cost.
         /// </summary>
         private void LogPresetLocked(CustomizationID customizationID) {
-            analytics.LogEvent(factory.CreateEvent("preset_locked")
-                                      .ST1("menu").ST2("custom").Value(config.GetConfig<EconomyConfig>().GetItemData(customizationID).price)
-                                      .Parameter("preset_id", customizationID.ToAnalytics()));
+            analytics.LogEvent(factory.CreateEvent(AnalyticsCategory.Menu.Custom.PRESET_LOCKED)
+                                      .ST1(AnalyticsCategory.MENU).ST2(AnalyticsCategory.Menu.CUSTOM).Value(config.GetConfig<EconomyConfig>().GetItemData(customizationID).price)
+                                      .Parameter(AnalyticsCategory.Menu.Custom.Params.PRESET_ID, customizationID.ToAnalytics()));
         }
     }
 }

@@ -41,7 +41,7 @@ namespace CalsaLio.Analytics.Models {
         }
 
         private void LogHighScore(int value) {
-            analytics.LogEvent(factory.CreateEvent("hscore_" + value).ST1("gameplay"));
+            analytics.LogEvent(factory.CreateEvent(AnalyticsCategory.Gameplay.HSCORE_ + value).ST1(AnalyticsCategory.GAMEPLAY));
             highestScoreLogged.Value = value;
         }
     }

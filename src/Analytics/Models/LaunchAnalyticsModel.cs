@@ -20,14 +20,14 @@ namespace CalsaLio.Analytics.Models {
         }
 
         private void OnAppStart() {
-            analytics.LogEvent(factory.CreateEvent("launch").ST1("launch").Value(1));
+            analytics.LogEvent(factory.CreateEvent(AnalyticsCategory.Launch.LAUNCH).ST1(AnalyticsCategory.LAUNCH).Value(1));
             // The open event waits on a coroutine, so it can be logged several frames after
             // "launch".
             CoroutineManager.StartCoroutine(LogLaunchOpened());
         }
 
         private void OnGameRestart() {
-            analytics.LogEvent(factory.CreateEvent("back_opened").ST1("launch").Value(1));
+            analytics.LogEvent(factory.CreateEvent(AnalyticsCategory.Launch.BACK_OPENED).ST1(AnalyticsCategory.LAUNCH).Value(1));
         }
 
         /// <summary>
@@ -38,13 +38,13 @@ namespace CalsaLio.Analytics.Models {
                 yield return null;
             }
 
-            analytics.LogEvent(factory.CreateEvent("launch_opened").ST1("launch").Value(1));
+            analytics.LogEvent(factory.CreateEvent(AnalyticsCategory.Launch.LAUNCH_OPENED).ST1(AnalyticsCategory.LAUNCH).Value(1));
         }
 
         private void OnApplicationPause(bool pauseStatus) {
             // Only the unpause edge counts as a resume, and going into pause logs nothing.
             if (pauseStatus) return;
-            analytics.LogEvent(factory.CreateEvent("resume").ST1("launch").Value(1));
+            analytics.LogEvent(factory.CreateEvent(AnalyticsCategory.Launch.RESUME).ST1(AnalyticsCategory.LAUNCH).Value(1));
         }
 
         private bool CheckScenesLoaded() {
