@@ -12,7 +12,7 @@ using Xunit;
 
 namespace CalsaLio.Tests {
     /// <summary>
-    /// One test a job of JOBS.md, each through the start's typed input.
+    /// One test a job of the game, each through the start's typed input.
     /// </summary>
     public class JobTests : GameTest {
         [Fact]
