@@ -10,7 +10,7 @@ namespace CalsaLio.Strange
 {
     public class HContext : MVCSContext
     {
-        #region Context Maping
+        #region Context Mapping
 
         /// <summary>
         /// One context per concrete type; creating a second of the same type throws on Add.
