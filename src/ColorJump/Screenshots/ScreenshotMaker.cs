@@ -116,14 +116,14 @@ namespace ColorJump.Screenshots
             // units.
             float sizeMultiplier = CANVAS_SCALER_RES_Y / resolution.y;
 
-            RectTransform rt1 = gameplayCanvas.GetComponent<RectTransform>();
-            RectTransform rt2 = windowsCanvas.GetComponent<RectTransform>();
+            RectTransform gameplayRect = gameplayCanvas.GetComponent<RectTransform>();
+            RectTransform windowsRect = windowsCanvas.GetComponent<RectTransform>();
 
-            rt1.sizeDelta = new Vector2(sizeMultiplier * resolution.x, CANVAS_SCALER_RES_Y);
-            rt2.sizeDelta = new Vector2(sizeMultiplier * resolution.x, CANVAS_SCALER_RES_Y);
+            gameplayRect.sizeDelta = new Vector2(sizeMultiplier * resolution.x, CANVAS_SCALER_RES_Y);
+            windowsRect.sizeDelta = new Vector2(sizeMultiplier * resolution.x, CANVAS_SCALER_RES_Y);
 
-            LayoutRebuilder.ForceRebuildLayoutImmediate(rt2);
-            LayoutRebuilder.ForceRebuildLayoutImmediate(rt1);
+            LayoutRebuilder.ForceRebuildLayoutImmediate(windowsRect);
+            LayoutRebuilder.ForceRebuildLayoutImmediate(gameplayRect);
 
             Canvas.ForceUpdateCanvases();
         }
